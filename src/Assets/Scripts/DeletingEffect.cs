@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DeletingEffect : MonoBehaviour
+{
+	public void DeleteMe()
+	{
+		Destroy( gameObject );
+	}
+}

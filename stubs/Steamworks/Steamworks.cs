@@ -124,15 +124,19 @@ namespace Steamworks
 		{
 			s_Stats.Clear();
 			s_Achievements.Clear();
-			foreach ( string[] words in File.Exists( FilePath() ) ? File.ReadAllLines( FilePath() ).Select( line => line.Split( ' ' ) ) : new string[0][] )
+			if ( File.Exists( FilePath() ) )
 			{
-				if ( words.Length == 2 )
+				foreach ( string line in File.ReadAllLines( FilePath() ) )
 				{
-					s_Stats[words[0]] = int.Parse( words[1] );
-				}
-				else
-				{
-					s_Achievements.Add( words[0] );
+					string[] words = line.Split( ' ' );
+					if ( words.Length == 2 )
+					{
+						s_Stats[words[0]] = int.Parse( words[1] );
+					}
+					else
+					{
+						s_Achievements.Add( line );
+					}
 				}
 			}
 			Callback<UserStatsReceived_t>.Post( new UserStatsReceived_t { m_nGameID = (ulong)new CGameID( SteamUtils.GetAppID() ), m_eResult = EResult.k_EResultOK } );

@@ -133,8 +133,7 @@ public class Tamogoro : MonoBehaviour
 			{
 				if ( !m_AttackAnim )
 				{
-					Vector3 tamPos = transform.position;
-					float dist = tamPos.x - Bayonetta.s_Instance.transform.position.x;
+					float dist = transform.position.x - Bayonetta.s_Instance.transform.position.x;
 					if ( dist < 0.3f )
 					{
 						m_Animator.SetTrigger("Attack");

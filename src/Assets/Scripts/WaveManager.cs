@@ -64,7 +64,7 @@ public class WaveManager : MonoBehaviour
 
 		GameObject zako = GameObject.Instantiate(m_Zako, new Vector3(x, y, 0f), Quaternion.identity) as GameObject;
 		Zako zakoScript = zako.GetComponent<Zako>();
-		zakoScript.m_Speed = m_BaseSpeed + m_SpeedPerLevel * (float)level;
+		zakoScript.m_Speed = m_BaseSpeed + m_SpeedPerLevel * level;
 		m_Zakos.Add(zakoScript);
 	}
 
@@ -75,7 +75,7 @@ public class WaveManager : MonoBehaviour
 
 		GameObject tamogoro = GameObject.Instantiate(m_Tamogoro, new Vector3(x, y, 0f), Quaternion.identity) as GameObject;
 		Tamogoro script = tamogoro.GetComponent<Tamogoro>();
-		script.m_Speed = m_BaseSpeed + m_SpeedPerLevel * (float)level;
+		script.m_Speed = m_BaseSpeed + m_SpeedPerLevel * level;
 		m_Tamogoros.Add(script);
 	}
 

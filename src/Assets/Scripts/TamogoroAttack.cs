@@ -6,11 +6,11 @@ public class TamogoroAttack : MonoBehaviour
 	{
 		if ( other.tag == "Tamogoro" )
 		{
-			Tamogoro tamo = other.gameObject.GetComponent<Tamogoro>();
+			Tamogoro tamogoro = other.gameObject.GetComponent<Tamogoro>();
 
-			if ( tamo.m_State == Tamogoro.TamogoroState.Fly )
+			if ( tamogoro.m_State == Tamogoro.TamogoroState.Fly )
 			{
-				tamo.Attack();
+				tamogoro.Attack();
 			}
 		}
 	}

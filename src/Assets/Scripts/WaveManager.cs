@@ -74,9 +74,9 @@ public class WaveManager : MonoBehaviour
 		float y = Mathf.Lerp(m_SpawnBottom.position.y, m_SpawnTop.position.y, Random.Range(0.1f, 0.9f));
 
 		GameObject tamogoro = GameObject.Instantiate(m_Tamogoro, new Vector3(x, y, 0f), Quaternion.identity) as GameObject;
-		Tamogoro script = tamogoro.GetComponent<Tamogoro>();
-		script.m_Speed = m_BaseSpeed + m_SpeedPerLevel * level;
-		m_Tamogoros.Add(script);
+		Tamogoro tamogoroScript = tamogoro.GetComponent<Tamogoro>();
+		tamogoroScript.m_Speed = m_BaseSpeed + m_SpeedPerLevel * level;
+		m_Tamogoros.Add(tamogoroScript);
 	}
 
 

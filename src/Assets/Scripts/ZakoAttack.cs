@@ -6,10 +6,10 @@ public class ZakoAttack : MonoBehaviour {
     {
         if(other.tag == "Zako")
         {
-            Zako z = other.gameObject.GetComponent<Zako>();
-            if(z.m_State == Zako.ZakoState.Walk)
+            Zako zako = other.gameObject.GetComponent<Zako>();
+            if(zako.m_State == Zako.ZakoState.Walk)
             {
-                z.Attack();
+                zako.Attack();
             }
         }
     }
